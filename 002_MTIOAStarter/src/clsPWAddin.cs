@@ -5,6 +5,8 @@ using PWBaseAddin.ActionClasses;
 using PWBaseAddin.BaseClasses;
 using PWBaseAddin.HelperClasses;
 using PWID;
+using PWID.Interfaces;
+using PWID.Enumerations;
 
 namespace MT_IOA_Starter
 {

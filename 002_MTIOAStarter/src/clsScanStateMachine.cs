@@ -4,6 +4,8 @@ using PWBaseAddin.ActionClasses;
 using PWBaseAddin.BaseClasses;
 using PWBaseAddin.HelperClasses;
 using PWID;
+using PWID.Interfaces;
+using PWID.Enumerations;
 
 namespace MT_IOA_Starter
 {
@@ -132,7 +134,7 @@ namespace MT_IOA_Starter
             else
             {
                 // next scan state
-                StateChanged(this, enumActionState.ActionDone);
+                StateChanged(this, enumActionState.DONESUCCESS);
             }
 
             return baseaction;
@@ -218,7 +220,7 @@ namespace MT_IOA_Starter
             else
             {
                 // next scan state
-                StateChanged(this, enumActionState.ActionDone);
+                StateChanged(this, enumActionState.DONESUCCESS);
             }
 
             return baseaction;
@@ -299,7 +301,7 @@ namespace MT_IOA_Starter
             else
             {
                 // next scan state
-                StateChanged(this, enumActionState.ActionDone);
+                StateChanged(this, enumActionState.DONESUCCESS);
             }
 
             return baseaction;
@@ -316,7 +318,7 @@ namespace MT_IOA_Starter
             else
             {
                 // next scan state
-                StateChanged(this, enumActionState.ActionDone);
+                StateChanged(this, enumActionState.DONESUCCESS);
             }
 
             return baseaction;
@@ -333,7 +335,7 @@ namespace MT_IOA_Starter
             else
             {
                 // next scan state
-                StateChanged(this, enumActionState.ActionDone);
+                StateChanged(this, enumActionState.DONESUCCESS);
             }
 
             return baseaction;
@@ -517,7 +519,7 @@ namespace MT_IOA_Starter
         }
 
         /// <summary>
-        /// When this class calls StateChanged itself, it passes only ActionDone with sender this.
+        /// When this class calls StateChanged itself, it passes only DONESUCCESS with sender this.
         /// The action variable is then null, and it is read only for Error and Cancel. Any other
         /// state is ignored.
         /// </summary>
@@ -527,13 +529,13 @@ namespace MT_IOA_Starter
 
             switch (newstate)
             {
-                case enumActionState.ActionDone:
+                case enumActionState.DONESUCCESS:
                     DoLog(" Done: " + m_State.ToString());
                     StartNextAction();
                     break;
 
-                case enumActionState.Error:
-                case enumActionState.Cancel:
+                case enumActionState.DONEERROR:
+                case enumActionState.DONECANCEL:
                     DoLog(" ERROR: " + m_State.ToString() + ": " + action.ErrorText);
                     FinishStateMachine(false);
                     break;

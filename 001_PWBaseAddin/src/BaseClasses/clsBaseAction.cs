@@ -11,7 +11,7 @@ namespace PWBaseAddin.BaseClasses
         /// Every action starts in INIT; StartAction accepts only that state, so an action instance
         /// can be started once at most.
         /// </summary>
-        private enumActionState m_State = enumActionState.INIT;
+        private enumActionState m_State = enumActionState.INITIALIZED;
 
         /// <summary> Handler für das StateChanged-Event.</summary>
         public delegate void DelgateStateChangedEvent(object sender, enumActionState newstate);
@@ -60,7 +60,7 @@ namespace PWBaseAddin.BaseClasses
 
             // The state is read without the lock and is not changed here, so two quick calls can
             // both queue DoStartAction.
-            if (this.m_State == enumActionState.INIT)   // Aktionsstart nur wenn im Status INIT
+            if (this.m_State == enumActionState.INITIALIZED)   // Aktionsstart nur wenn im Status INIT
             {
                 // The kernel is reached through m_Addin, which Dispose nulls, so starting a
                 // disposed action throws instead of returning false.

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 using PWBaseAddin.BaseClasses;
 using PWID;
+using PWID.Interfaces;
+using PWID.Enumerations;
 
 namespace PWBaseAddin.HelperClasses
 {

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 using PWBaseAddin.BaseClasses;
 using PWID;
+using PWID.Interfaces;
+using PWID.Enumerations;
 
 namespace PWBaseAddin.HelperClasses
 {
@@ -113,7 +115,7 @@ namespace PWBaseAddin.HelperClasses
 	    {
 		    get
 		    {
-                return ((IPACTwareDescriptor)this).id;
+                return ((IPACTwareDescriptor)this).Id;
 		    }
 	    }
 
