@@ -520,7 +520,7 @@ namespace MT_IOA_Starter
 
         /// <summary>
         /// When this class calls StateChanged itself, it passes only DONESUCCESS with sender this.
-        /// The action variable is then null, and it is read only for Error and Cancel. Any other
+        /// The action variable is then null, and it is read only for DONEERROR and DONECANCEL. Any other
         /// state is ignored.
         /// </summary>
         private void StateChanged(object sender, enumActionState newstate)
