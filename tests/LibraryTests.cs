@@ -236,7 +236,7 @@ namespace Tests
                 t.Frame.OpenAddinWindow(t.Addin, PACTwareEnumUserinterfaceType.About, "", PACTwareEnumWindowDisplayTyp.Modal);
 
                 Assert.Equal(typeof(clsPWAddin).Assembly.Location, path);
-                Assert.Equal(typeof(clsPWBaseAddin).Assembly.GetName().Version.ToString(), version);
+                Assert.Equal(typeof(clsPWAddin).Assembly.GetName().Version.ToString(), version);
             }
         }
 
@@ -246,7 +246,9 @@ namespace Tests
             using (clsTestFrame t = new clsTestFrame())
             {
                 clsActionNewProject action = new clsActionNewProject(t.Addin);
-                clsTestFrame.Run(action);
+                Assert.True(action.StartAction());
+                Assert.False(action.StartAction());
+                clsTestFrame.PumpUntil(delegate { return action.State >= enumActionState.DONESUCCESS; });
                 Assert.False(action.StartAction());
 
                 clsActionNewProject disposed = new clsActionNewProject(t.Addin);

@@ -13,25 +13,34 @@ namespace Frame
         private readonly ManualResetEvent m_WaitHandle = new ManualResetEvent(false);
         private bool m_Completed = false;
         private object m_Result = null;
+        private readonly string m_Request;
 
-        public clsFrameAsyncResult(AsyncCallback callback, object state)
+        public clsFrameAsyncResult(AsyncCallback callback, object state, string request = "")
         {
             m_Callback = callback;
             m_State = state;
+            m_Request = request;
         }
 
         /// <summary> A result that completes with the value once the GUI thread gets to it.</summary>
-        public static IAsyncResult Post(IPACTwareGUIThreadInvoker invoker, object value, AsyncCallback callback, object state)
+        public static IAsyncResult Post(IPACTwareGUIThreadInvoker invoker, object value, AsyncCallback callback, object state,
+            string request = "")
         {
-            clsFrameAsyncResult result = new clsFrameAsyncResult(callback, state);
+            clsFrameAsyncResult result = new clsFrameAsyncResult(callback, state, request);
             invoker.BeginInvoke(new Action<object>(result.Complete), value);
             return result;
         }
 
-        /// <summary> The value of a completed result.</summary>
-        public static object End(IAsyncResult result)
+        /// <summary> The value of a completed result. As in the host, the End call of a named
+        /// request (the frame's window requests) takes only a result of that request.</summary>
+        public static object End(IAsyncResult result, string request = "")
         {
-            return ((clsFrameAsyncResult)result).m_Result;
+            clsFrameAsyncResult frameresult = (clsFrameAsyncResult)result;
+            if (frameresult.m_Request != request)
+            {
+                throw new ArgumentException("The result belongs to another request");
+            }
+            return frameresult.m_Result;
         }
 
         public void Complete(object value)

@@ -219,12 +219,12 @@ namespace Frame
             PACTwareEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state)
         {
             return clsFrameAsyncResult.Post(this, OpenAddinWindow(addin, typ, typinfo, PACTwareEnumWindowDisplayTyp.Floating),
-                callback, state);
+                callback, state, "ShowWindow");
         }
 
         public string EndShowWindow(IAsyncResult result)
         {
-            return (string)clsFrameAsyncResult.End(result);
+            return (string)clsFrameAsyncResult.End(result, "ShowWindow");
         }
 
         /// <summary> The modal window opens once the GUI thread gets to it; the request completes
@@ -311,7 +311,12 @@ namespace Frame
             view.Size = new System.Drawing.Size(300, 100);
             string windowid = ShowControl(view, null, typ, typinfo,
                 displayarea ? PACTwareEnumWindowDisplayTyp.Docked : PACTwareEnumWindowDisplayTyp.Floating);
-            return clsFrameAsyncResult.Post(this, windowid, callback, state);
+            return clsFrameAsyncResult.Post(this, windowid, callback, state, "DoProjectNodeAction");
+        }
+
+        public string EndDoProjectNodeAction(IAsyncResult result)
+        {
+            return (string)clsFrameAsyncResult.End(result, "DoProjectNodeAction");
         }
 
         #endregion

@@ -72,11 +72,11 @@ namespace PWID.Interfaces
         IAsyncResult BeginOpenProject(string invokeid, string projectname, PACTwareEnumSaveMode savemode,
             AsyncCallback callback, object state);
         bool EndOpenProject(IAsyncResult result);
-        /// <summary> Opens a node's window; the result (a window id) is read with
-        /// IPACTwareUIKernel.EndShowWindow.</summary>
+        /// <summary> Opens a node's window; EndDoProjectNodeAction gives its window id.</summary>
         IAsyncResult BeginDoProjectNodeAction(string invokeid, IPACTwareProjectNode node,
             PACTwareEnumUserinterfaceType typ, string typinfo, bool displayarea,
             AsyncCallback callback, object state);
+        string EndDoProjectNodeAction(IAsyncResult result);
     }
 
     public interface IPACTwareProject

@@ -95,8 +95,7 @@ namespace PWBaseAddin.ActionClasses
                 //Diese action wird unsynchron ausgeführt und muss asynchron beendet werden.
                 if (this.m_Project.BeginAddProjectNodeFromCatalogue ("{" + System.Guid.NewGuid().ToString().ToUpper() + "}", this.m_ParentId, this.m_CatalogueNodeId, m_Triggersetdeviceaddress, new AsyncCallback(this.Project_AddProjectNodeFromCatalogue), null) == null)
                 {
-                    // The shown code never sets ACTIVE, so unless a derived SetState does, a null
-                    // result leaves the action without a final state.
+                    // StartAction has set ACTIVE, so a null result ends the action in DONEERROR.
                     if (State == enumActionState.ACTIVE)
                     {
                         SetErrorText("AddProjectNode returned false");

@@ -131,9 +131,8 @@ namespace PWBaseAddin.ActionClasses
         {
             try
             {
-                // The request is begun with BeginDoProjectNodeAction but ended here with
-                // EndShowWindow; success means a non-empty window id.
-                bool retok = Addin.UIKernel.EndShowWindow (result) != "";
+                // Success means a non-empty window id.
+                bool retok = Addin.UIKernel.Action.EndDoProjectNodeAction (result) != "";
 
                 if (retok)
                     SetState(enumActionState.DONESUCCESS);

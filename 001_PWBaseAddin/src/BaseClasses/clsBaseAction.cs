@@ -58,26 +58,30 @@ namespace PWBaseAddin.BaseClasses
         {
             bool ret = false;
 
-            // The state is read without the lock and is not changed here, so two quick calls can
-            // both queue DoStartAction.
-            if (this.m_State == enumActionState.INITIALIZED)   // Aktionsstart nur wenn im Status INIT
+            // The state is read and set to ACTIVE under the lock, so only the first of two quick
+            // calls queues DoStartAction.
+            lock (this.m_LockObject)
             {
-                // The kernel is reached through m_Addin, which Dispose nulls, so starting a
-                // disposed action throws instead of returning false.
-                IPACTwareGUIThreadInvoker guiinvoke = this.m_Addin.UIKernel as IPACTwareGUIThreadInvoker;
-                if (guiinvoke != null)
+                if (this.m_State == enumActionState.INITIALIZED)   // Aktionsstart nur wenn im Status INIT
                 {
-                    ret = true; //they will do it ..
-                    // True means only that DoStartAction was queued on the GUI thread; the outcome
-                    // comes later through State and StateChanged.
-                    guiinvoke.BeginInvoke(new InvokeDelegate(this.DoStartAction)); // Auführung im GUI Thread, da viele 
-														// Bibliothekgs-Funktionen nur für die GUI-Schnittstelle definiert sind.
-                }
-                else
-                {
-                    // The state stays INIT on this path, so the caller sees only the false return
-                    // and ErrorText.
-                    SetErrorText("IPACTwareGUIThreadInvoker not available!");
+                    // The kernel is reached through m_Addin, which Dispose nulls; Dispose also sets
+                    // DONECANCEL, so a disposed action does not get here.
+                    IPACTwareGUIThreadInvoker guiinvoke = this.m_Addin.UIKernel as IPACTwareGUIThreadInvoker;
+                    if (guiinvoke != null)
+                    {
+                        ret = true; //they will do it ..
+                        this.m_State = enumActionState.ACTIVE;
+                        // True means only that DoStartAction was queued on the GUI thread; the outcome
+                        // comes later through State and StateChanged.
+                        guiinvoke.BeginInvoke(new InvokeDelegate(this.DoStartAction)); // Auführung im GUI Thread, da viele 
+    														// Bibliothekgs-Funktionen nur für die GUI-Schnittstelle definiert sind.
+                    }
+                    else
+                    {
+                        // The state stays INIT on this path, so the caller sees only the false return
+                        // and ErrorText.
+                        SetErrorText("IPACTwareGUIThreadInvoker not available!");
+                    }
                 }
             }
 

@@ -68,10 +68,10 @@ namespace PWBaseAddin.BaseClasses
 		{
 			get
 			{
-                // GetCallingAssembly reports the assembly that called this getter, which may not
-                // be the add-in's own assembly; the result is cached after the first read.
+                // The version of the assembly that holds the object's own class; the result is
+                // cached after the first read.
                 if (this.m_Version == "")
-                    this.m_Version = System.Reflection.Assembly.GetCallingAssembly().GetName().Version.ToString();
+                    this.m_Version = this.GetType().Assembly.GetName().Version.ToString();
                 return this.m_Version;
 			}
 		}
@@ -168,7 +168,7 @@ namespace PWBaseAddin.BaseClasses
         protected void SetPACTwareDescriptor(PACTwareEnumObjectTyp objecttyp, string version)
         {
             this.m_ObjectTyp = objecttyp;
-            // Setting an empty version leaves the Version getter to fill it from the calling
+            // Setting an empty version leaves the Version getter to fill it from the class's own
             // assembly on the next read.
             this.m_Version = version;
         }

@@ -90,10 +90,9 @@ namespace PWBaseAddin.BaseControls
             {
                 if (m_Version == "")
                 {
-                    // GetCallingAssembly gives the assembly of the code that reads this property,
-                    // which need not be this one. ActionInitialize overwrites this value when a
-                    // source object is present.
-                    m_Version = System.Reflection.Assembly.GetCallingAssembly().GetName().Version.ToString();
+                    // The version of the assembly that holds the control's own class.
+                    // ActionInitialize overwrites this value when a source object is present.
+                    m_Version = this.GetType().Assembly.GetName().Version.ToString();
                 }
                 return m_Version;
             }

@@ -150,7 +150,7 @@ namespace PWBaseAddin.HelperClasses
 
 				    if (indx >= 0)
 				    {
-					    m_Col.Remove(item);
+					    m_Col.RemoveAt(indx);
 					    Returnvalue = true;
 				    }
 			    }
