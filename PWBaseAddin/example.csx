@@ -7,7 +7,7 @@ using PWBaseAddin.BaseClasses;
 using PWID.Interfaces;
 
 frmFrame frame = new frmFrame("stubs/Frame/bin/catalogue.txt");
-frame.LoadAddins("002_MTIOAStarter/bin/MT_IOA_Starter.dll");
+frame.LoadAddins("MT_IOA_Starter/bin/MT_IOA_Starter.dll");
 clsPWBaseAddin addin = (clsPWBaseAddin)frame.AddinCollection[frame.AddinCollection.Count - 1];
 
 Action<clsBaseAction> Run = delegate(clsBaseAction action)
