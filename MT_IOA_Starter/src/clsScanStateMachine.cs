@@ -493,19 +493,14 @@ namespace MT_IOA_Starter
         }
 
         /// <summary>
-        /// Opens the add-in with the given id using UI type Unknown. The type info tempDTM is
-        /// always empty here.
+        /// Opens the add-in with the given id using UI type Unknown and an empty type info.
         /// </summary>
         private clsBaseAction StartStateOpenTopologyScanUI()
         {
             clsBaseAction baseaction = null;
-            
-            string tempDTM = "";
-                        
-            tempDTM = "";
-                                                     
+
             baseaction = new clsActionOpenAddinUI(m_Addin, "{626AE439-775D-46E1-AC37-260AED5E0561}", PACTwareEnumUserinterfaceType.Unknown,
-                        tempDTM, true);
+                        "", true);
 
             return baseaction;
         }

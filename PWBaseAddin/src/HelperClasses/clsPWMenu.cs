@@ -73,7 +73,7 @@ namespace PWBaseAddin.HelperClasses
 
                     if (indx >= 0)
                     {
-                        Returnvalue = (IPACTwareMenuItem)m_Col[indx];
+                        Returnvalue = m_Col[indx];
                     }
                 }
                 else
