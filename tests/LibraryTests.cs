@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_NewProject_EmptiesTheProject()
+        public void NewProject_EmptiesTheProject()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_LoadProject_OpensTheFile_AMissingFileIsRefused()
+        public void LoadProject_OpensTheFile_AMissingFileIsRefused()
         {
             string file = Path.GetTempFileName();
             File.WriteAllLines(file, new string[] { "Brarivik USB Interface", "Brarivik I/O Station" });
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_AddDevice_AtTheTopAndBelowAParent_NoCatalogueNodeIsAnError()
+        public void AddDevice_AtTheTopAndBelowAParent_NoCatalogueNodeIsAnError()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -87,7 +87,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_ConnectNode_BringsTheNodeOnline_AnOnlineNodeSucceeds()
+        public void ConnectNode_BringsTheNodeOnline_AnOnlineNodeSucceeds()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -99,7 +99,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_UploadNode_SucceedsOnline_AnOfflineNodeHasNoConnection()
+        public void UploadNode_SucceedsOnline_AnOfflineNodeHasNoConnection()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_ScanSubDevices_GivesTheDeviceFoundBelowAConnectedNode()
+        public void ScanSubDevices_GivesTheDeviceFoundBelowAConnectedNode()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -129,7 +129,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_OpenAddinUI_FloatingAndModal_AnUnknownAddinIsRefused()
+        public void OpenAddinUI_FloatingAndModal_AnUnknownAddinIsRefused()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -152,7 +152,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_OpenProjectNodeUI_OpensTheNodeWindow_ModalIsRefused()
+        public void OpenProjectNodeUI_OpensTheNodeWindow_ModalIsRefused()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_Menu_EntriesByIdAndPosition_ARepeatedIdIsRefused()
+        public void Menu_EntriesByIdAndPosition_ARepeatedIdIsRefused()
         {
             clsPWMenu menu = new clsPWMenu();
             clsPWMenuItem first = new clsPWMenuItem("First", false, true, null, null, PACTwareEnumUserinterfaceType.Unknown, "");
@@ -192,7 +192,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_BaseControl_TheFrameInitialisesLocalisesAndUnloadsIt()
+        public void BaseControl_TheFrameInitialisesLocalisesAndUnloadsIt()
         {
             using (clsTestFrame t = new clsTestFrame())
             using (clsTestFrame.Registry(clsTestFrame.CIOA_KEY, "Release", "1.0"))
@@ -218,7 +218,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_AboutBox_ShowsVersionAndPathOfTheAddinAssembly()
+        public void AboutBox_ShowsVersionAndPathOfTheAddinAssembly()
         {
             using (clsTestFrame t = new clsTestFrame())
             {

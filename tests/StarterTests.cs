@@ -38,7 +38,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_Starter_LoadsWithItsTexts()
+        public void Starter_LoadsWithItsTexts()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_CatalogueMenuEntry_OnlyWhenTheAssistantIsInstalled()
+        public void CatalogueMenuEntry_OnlyWhenTheAssistantIsInstalled()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_ProgramMenuEntry_WhenInstalled_StartsTheSoftwareManagerFromItsFolder()
+        public void ProgramMenuEntry_WhenInstalled_StartsTheSoftwareManagerFromItsFolder()
         {
             string folder = Path.GetDirectoryName(typeof(StarterTests).Assembly.Location);
             string program = Path.Combine(folder, "BrarivikSoftwareManager.exe");
@@ -115,7 +115,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_StarterEntry_OpensTheDockedScreen_WithoutTheAssistantOnlyAMessage()
+        public void StarterEntry_OpensTheDockedScreen_WithoutTheAssistantOnlyAMessage()
         {
             using (clsTestFrame t = new clsTestFrame())
             {
@@ -142,7 +142,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_Notice_ShowsUntilDoNotShowAgainIsTicked()
+        public void Notice_ShowsUntilDoNotShowAgainIsTicked()
         {
             using (clsTestFrame t = new clsTestFrame())
             using (clsTestFrame.Registry(clsTestFrame.CNOTICE_KEY, "ShowSelectInterfaceNotice", null))
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_StarterRun_AddsTheInterfaceAndOpensTheTopologyScan_AnUnknownNameEndsInError()
+        public void StarterRun_AddsTheInterfaceAndOpensTheTopologyScan_AnUnknownNameEndsInError()
         {
             using (clsTestFrame t = new clsTestFrame())
             using (clsTestFrame.Registry(clsTestFrame.CIOA_KEY, "Release", "1.0"))
